@@ -38,7 +38,7 @@ namespace mischievousApp
 			
 			// Set the base url for all web requests.
 			// This allows us to call addurl instead of http://..../addaurl.
-			m_webClient.BaseAddress = "http://del.icio.us/";
+			m_webClient.BaseAddress = Environment.GetEnvironmentVariable("DELICIOUS_URL") ?? "http://del.icio.us/";
 		} //end delicious
 
 		/// <summary>
@@ -54,8 +54,8 @@ namespace mischievousApp
 			// Instantiate a credential cache              
 			m_credCache = new CredentialCache();
 			// Add the system defined credential - Basic in this case to
-			// the credential cache for the URL http://del.icio.us/ 
-			m_credCache.Add(new Uri("http://del.icio.us/"), "Basic", nwCred);
+			// the credential cache for the base url of all web requests
+			m_credCache.Add(new Uri(m_webClient.BaseAddress), "Basic", nwCred);
 
 			// POST/GET with credentials defined in the network credential
 			m_webClient.Credentials = m_credCache; 
@@ -86,7 +86,7 @@ namespace mischievousApp
 			// Initialize Dataset
 			m_ds = new DataSet();
 			// Normalize and load XML document 
-			m_ds.ReadXml(recReader, XmlReadMode.Fragment);
+			m_ds.ReadXml(recReader, XmlReadMode.InferSchema);
 
 			// Start again from the first link.
 			m_iterCount = 0;
@@ -207,8 +207,9 @@ namespace mischievousApp
 				+ HttpUtility.UrlEncode(url));
 
 			// Ensure deletion from the local dataset as well.
+			// Step back, so that the next link is the one that followed.
 			if(m_iterCount>=0)
-				m_ds.Tables["post"].Rows.RemoveAt(m_iterCount);
+				m_ds.Tables["post"].Rows.RemoveAt(m_iterCount--);
 		}
 
 		/// <summary>
