@@ -94,7 +94,11 @@ namespace DeliciousStub
 					body.Add(new XElement("post", new XAttribute("href", link[0]),
 						new XAttribute("description", link[1]), new XAttribute("tag", link[2])));
 			}
-			else if(path == "/api/posts/add" && !string.IsNullOrEmpty(url))
+			else if(path == "/api/posts/add" && string.IsNullOrEmpty(url))
+			{
+				ctx.Response.StatusCode = 400;
+			}
+			else if(path == "/api/posts/add")
 			{
 				m_links[name].RemoveAll(link => link[0] == url);
 				m_links[name].Add(new string[] { url,
@@ -108,7 +112,7 @@ namespace DeliciousStub
 			}
 			else
 			{
-				ctx.Response.StatusCode = (path == "/api/posts/add") ? 400 : 404;
+				ctx.Response.StatusCode = 404;
 			}
 
 			if(body != null)
