@@ -38,7 +38,7 @@ namespace mischievousApp
 			
 			// Set the base url for all web requests.
 			// This allows us to call addurl instead of http://..../addaurl.
-			m_webClient.BaseAddress = Environment.GetEnvironmentVariable("DELICIOUS_URL") ?? "http://del.icio.us/";
+			m_webClient.BaseAddress = Environment.GetEnvironmentVariable("DELICIOUS_URL") ?? "https://del.icio.us/";
 		} //end delicious
 
 		/// <summary>
@@ -75,7 +75,7 @@ namespace mischievousApp
 		/// <returns>Yays or nay.</returns>
 		public bool GetAll()
 		{
-			Stream recStream = m_webClient.OpenRead("/api/posts/all");
+			using Stream recStream = m_webClient.OpenRead("/api/posts/all");
 
 			// Instantiate XmlTextReader pointing to the stream
 			XmlTextReader recReader = new XmlTextReader(recStream);
@@ -149,7 +149,7 @@ namespace mischievousApp
 				li.m_Tag = (string) dr["tag"];
 				li.m_Synced = true;
 			}
-			catch
+			catch(IndexOutOfRangeException)
 			{
 				m_iterCount--;
 			}
@@ -177,7 +177,7 @@ namespace mischievousApp
 			}
 				
 			// Open Stream and begin processing the XmlTextReader sent.
-			Stream recStream = m_webClient.OpenRead(u);
+			using Stream recStream = m_webClient.OpenRead(u);
 
 			// Instantiate XmlTextReader pointing to the stream
 			XmlTextReader recReader = new XmlTextReader(recStream);
@@ -206,9 +206,9 @@ namespace mischievousApp
 			byte[] rsp = m_webClient.DownloadData("/api/posts/delete?url="
 				+ HttpUtility.UrlEncode(url));
 
-			// Ensure deletion from the local dataset as well.
+			// Ensure deletion from the local dataset as well, when it is the current link.
 			// Step back, so that the next link is the one that followed.
-			if(m_iterCount>=0)
+			if(m_iterCount>=0 && (string) m_ds.Tables["post"].Rows[m_iterCount]["href"] == url)
 				m_ds.Tables["post"].Rows.RemoveAt(m_iterCount--);
 		}
 

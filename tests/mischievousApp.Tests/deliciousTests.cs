@@ -46,6 +46,8 @@ namespace mischievousApp.Tests
 			Assert.True(SignIn("secret").GetAll());
 			WebException e = Assert.Throws<WebException>(() => SignIn("wrong").GetAll());
 			Assert.Equal(HttpStatusCode.Unauthorized, ((HttpWebResponse) e.Response).StatusCode);
+			// next, which loads the links first, shows the refusal too
+			Assert.Throws<WebException>(() => SignIn("wrong").GetNext());
 		}
 
 		[Fact]
